@@ -84,7 +84,7 @@ public class BoardingTriggers : MonoBehaviour
 			}
 		}
 		
-		MeshRadar.enableTarget(gameObject,false);
+		MeshRadar.enableTarget(gameObject,true);
 	}
 	
 	void OnTriggerExit(Collider obj)

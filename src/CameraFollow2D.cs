@@ -72,6 +72,7 @@ public class CameraFollow2D : MonoBehaviour
 		}
 		if(isFollowing())
 		{
+			checkOrbit();
 			doChase();
 		}
 		if(isTracking())

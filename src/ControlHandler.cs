@@ -75,6 +75,7 @@ public class ControlHandler : MonoBehaviour {
 		// Every static method checks or uses this reference, so most of them do nothing until
 		// Start has run.
 		self = this;
+		tilt_enabled = PlayerPrefs.GetInt("tilt_enabled", tilt_enabled ? 1 : 0) == 1;
 	}
 
 
@@ -508,11 +509,13 @@ public class ControlHandler : MonoBehaviour {
 			if(inString == "global_touch" || inString == "global_tap") {
 				controlSchemeWasChosen = true;
 				setTilt(false, true);
+				hideControlDialogue();
 			}
 			
 			if(inString == "global_tilt") {
 				controlSchemeWasChosen = true;
 				setTilt(true, true);
+				hideControlDialogue();
 			}
 		}
 		
@@ -590,9 +593,9 @@ public class ControlHandler : MonoBehaviour {
 	public static void setForward(bool isForward = true) {
 		if(self != null) {
 			gear_forwards = isForward;
-			// Both gear indicators are hidden whichever gear is set.
-			self.indicator_on.gameObject.SetActive (false);
-			self.indicator_off.gameObject.SetActive (false);
+			// Only the indicator of the gear in use shows.
+			self.indicator_on.gameObject.SetActive (isForward);
+			self.indicator_off.gameObject.SetActive (!isForward);
 		}
 	}
 	

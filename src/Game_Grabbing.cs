@@ -92,6 +92,54 @@ public class Game_Grabbing : MonoBehaviour {
 			firstFrame = false;
 			DeleteTestStuff.current.droppoint.SetActive(false);
 		}
+		
+		// trigger "take it" message and pin the next one
+		if (triggerTakeItMessage > -1) {
+			triggerTakeItMessage--;
+			if (triggerTakeItMessage == -1) {
+				DeleteTestStuff.current.droppoint.SetActive(true);
+				if (DeleteTestStuff.showTutorial || DeleteTestStuff.forceShowDropzone) {
+					CameraFollow2D.self.camLookTarget = DeleteTestStuff.current.cam_dropzone_looktarg.transform;
+					CameraFollow2D.self.camPosTarget = DeleteTestStuff.current.cam_dropzone_targpos.transform;
+					CameraFollow2D.instantUpdate();
+					Instructor.flashTimed("Take it to the dropzone!", 104, string.Empty);
+				}
+				else {
+					Persistent.Toast("Take it to the dropzone!");
+				}
+			}
+		}
+		
+		// trigger land safely
+		if (!Instructor.isBusy && triggerLandSafely > -1) {
+			triggerLandSafely--;
+			if (triggerLandSafely == -1) {
+				LevelScript.canLand = true;
+				LevelScript.exitTrigger.gameObject.SetActive(true);
+				LevelScript.pickupTrigger.transform.position = LevelScript.exitTrigger.transform.position;
+				DeleteTestStuff.current.droppoint.gameObject.SetActive(false);
+				MeshRadar.registerTarget(LevelScript.exitTrigger, false, false, true, false, false);
+				if (DeleteTestStuff.showTutorial || DeleteTestStuff.forceShowExit) {
+					CameraFollow2D.self.camLookTarget = DeleteTestStuff.current.cam_exit_looktarg.transform;
+					CameraFollow2D.self.camPosTarget = DeleteTestStuff.current.cam_exit_targpos.transform;
+					CameraFollow2D.instantUpdate();
+					Instructor.flashTimed("Now land safely!", 104, string.Empty);
+				}
+				else {
+					Persistent.Toast("Now land safely!");
+				}
+			}
+		}
+		
+		if (!Instructor.isBusy && triggerNextOne > -1) {
+			triggerNextOne--;
+			if (triggerNextOne == -1) {
+				// Reached only when drop found a next target, so currentTarget is not null here.
+				MeshRadar.registerTarget(currentTarget.gameObject, true, false, false, false, false);
+				LevelScript.pickupTrigger.transform.position = currentTarget.transform.position + Vector3.up*-2f;
+				Persistent.Toast("Get the next one...");
+			}
+		}
 	}
 	
 	// dropping
@@ -145,62 +193,10 @@ public class Game_Grabbing : MonoBehaviour {
 	
 	// fixed framerate updates
 	public const float DangleHeight = 0.74f;
-	/// <summary>
-	/// Every instance runs this, so the shared static timers tick once per instance each step; with
-	/// three objects, 3*60 expires after 60 steps.
-	/// </summary>
 	private void FixedUpdate () {
 		if (DeleteTestStuff.current == null) return;
 		if (!DeleteTestStuff.current.isTransport) return;
 		if (Motorcycle_Controller.self == null) return;
-		
-		// trigger "take it" message and pin the next one
-		if (triggerTakeItMessage > -1) {
-			triggerTakeItMessage--;
-			if (triggerTakeItMessage == -1) {
-				DeleteTestStuff.current.droppoint.SetActive(true);
-				if (DeleteTestStuff.showTutorial || DeleteTestStuff.forceShowDropzone) {
-					CameraFollow2D.self.camLookTarget = DeleteTestStuff.current.cam_dropzone_looktarg.transform;
-					CameraFollow2D.self.camPosTarget = DeleteTestStuff.current.cam_dropzone_targpos.transform;
-					CameraFollow2D.instantUpdate();
-					Instructor.flashTimed("Take it to the dropzone!", 104, string.Empty);
-				}
-				else {
-					Persistent.Toast("Take it to the dropzone!");
-				}
-			}
-		}
-		
-		// trigger land safely
-		if (!Instructor.isBusy && triggerLandSafely > -1) {
-			triggerLandSafely--;
-			if (triggerLandSafely == -1) {
-				LevelScript.canLand = true;
-				LevelScript.exitTrigger.gameObject.SetActive(true);
-				LevelScript.pickupTrigger.transform.position = LevelScript.exitTrigger.transform.position;
-				DeleteTestStuff.current.droppoint.gameObject.SetActive(false);
-				MeshRadar.registerTarget(LevelScript.exitTrigger, false, false, true, false, false);
-				if (DeleteTestStuff.showTutorial || DeleteTestStuff.forceShowExit) {
-					CameraFollow2D.self.camLookTarget = DeleteTestStuff.current.cam_exit_looktarg.transform;
-					CameraFollow2D.self.camPosTarget = DeleteTestStuff.current.cam_exit_targpos.transform;
-					CameraFollow2D.instantUpdate();
-					Instructor.flashTimed("Now land safely!", 104, string.Empty);
-				}
-				else {
-					Persistent.Toast("Now land safely!");
-				}
-			}
-		}
-		
-		if (!Instructor.isBusy && triggerNextOne > -1) {
-			triggerNextOne--;
-			if (triggerNextOne == -1) {
-				// Reached only when drop found a next target, so currentTarget is not null here.
-				MeshRadar.registerTarget(currentTarget.gameObject, true, false, false, false, false);
-				LevelScript.pickupTrigger.transform.position = currentTarget.transform.position + Vector3.up*-2f;
-				Persistent.Toast("Get the next one...");
-			}
-		}
 		
 		// The first target is put on the radar only after more than 5 fixed ticks, once the
 		// objects are in place.

@@ -69,6 +69,10 @@ public class Game_Nudge : MonoBehaviour {
 				GameObject.Destroy(cleanupList[i]);
 			}
 		}
+		if (Motorcycle_Controller.self != null && Motorcycle_Controller.self.wreckingBall != null) {
+			// Puts the wrecking ball back under the bike, since the last nudge lets go of it.
+			Motorcycle_Controller.self.wreckingBall.transform.parent = Motorcycle_Controller.self.gameObject.transform;
+		}
 		cleanupList.Clear();
 		nudges.Clear();
 		numNudged = 0;

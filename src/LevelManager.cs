@@ -196,6 +196,7 @@ public class LevelManager : MonoBehaviour {
 		if (currentLevelID != 20 && PlayerPrefs.GetInt("levelMax",0) <= currentLevelID && PlayerPrefs.GetInt("levelMax") != 20) {
 			PlayerPrefs.SetInt("levelMax",( ( currentLevelID + 1) ));
 		}
+		PlayerPrefs.SetInt("completed_"+currentLevelID, PlayerPrefs.GetInt("completed_"+currentLevelID,0)+1);
 		
 		MooHud.hideEverything(true);
 		GoogleAnalytics.LogEvent("Level Passed: " +currentLevelID);
