@@ -287,8 +287,8 @@ public static class Scene {
 			GameObject windPoint = make("area_windPoint", l, -5, 3, 0);
 			windPoint.transform.localEulerAngles = new Vector3(0, 90, 0);
 		}
-		GameObject drop = make("droppoint", l, -8, 1.5f, 0, 3f, 3f, 3f);
-		box(drop, "DropZone", true);
+		GameObject drop = make("droppoint", l, -8, 1.5f, 0);
+		box(make("dropzone", l, -8, 1.5f, 0, 3f, 3f, 3f), "DropZone", true);
 		GameObject hoop = make("hoop", l, 0, 3f, -2f, 2f, 2f, 0.5f);
 		box(hoop, "HoopTrigger", true);
 		LoopScript loop = hoop.AddComponent<LoopScript>();

@@ -94,7 +94,8 @@ public class Game {
 	}
 
 	/// <summary>
-	/// Flies with the keys to above the point at the height: turn with the arrows, then ahead.
+	/// Flies with the keys to above the point at the height: turn with the arrows, then ahead. It
+	/// stops where an instructor flash holds the vehicle.
 	/// </summary>
 	protected static void flyTo (float x, float z, float height = 1.5f) {
 		for (int i = 0; i < 3000 && LevelManager.playing; i++) {
@@ -103,7 +104,7 @@ public class Game {
 			Input.held.Clear();
 			Input.buttons.Clear();
 			Input.buttons.Add(vehicle.position.y < height ? "Jump" : "Fire1");
-			if (to.magnitude < 0.3f) break;
+			if (to.magnitude < 0.3f || Persistent.isPausedForHint) break;
 			float turn = Bezier.fixAngle(Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - vehicle.eulerAngles.y);
 			Input.held.Add(turn > 5f ? KeyCode.RightArrow : (turn < -5f ? KeyCode.LeftArrow : KeyCode.UpArrow));
 			frames(1);
