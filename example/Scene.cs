@@ -197,7 +197,7 @@ public static class Scene {
 		controls.camText = text("camtext", controls.camButton.transform, 0, 0);
 		controls.btn_topleft = click("rotate_left", h, -6f, 3.2f, 1f, 1f);
 		controls.btn_topright = click("rotate_right", h, 4.6f, 3.2f, 1f, 1f);
-		controls.btn_fire = click("fire", h, 2.5f, -3f, 1f, 1f);
+		controls.btn_fire = click("btn_fire", h, 2.5f, -3f, 1f, 1f);
 		controls.controlDialogue = make("controldialogue", h, 0, 0, 0).gameObject;
 		button("global_touch", controls.controlDialogue.transform, -3f, 0f);
 		button("global_tap", controls.controlDialogue.transform, 0f, 0f);

@@ -603,6 +603,8 @@ public class ControlHandler : MonoBehaviour {
 	public static void setOsPlane(bool isPlaneMode = false, bool defaultMode = true) {
 		if(self != null) {
 			osplane_enabled = isPlaneMode;
+			self.osplane_on.gameObject.SetActive (isPlaneMode);
+			self.osplane_off.gameObject.SetActive (!isPlaneMode);
 			if(isPlaneMode) {
 				osPlaneTarg = 1;
 				self.setCamText();

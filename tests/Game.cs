@@ -16,6 +16,14 @@ public class Game {
 	static Dictionary<FieldInfo, object> initial;
 
 	public Game () {
+		PlayerPrefs.DeleteAll();
+		start();
+	}
+
+	/// <summary>
+	/// A fresh start of the game; what PlayerPrefs saved stays.
+	/// </summary>
+	protected static void start () {
 		resetStatics();
 		Engine.Reset();
 		AdHandler.interstitialsAsked = 0;
