@@ -10,6 +10,8 @@ public class MenuTests : Game {
 	[Fact]
 	public void IntroOpensTheListByReturnOrPlay () {
 		Assert.Equal("moo_intro", menu);
+		run("tap shop");
+		Assert.Equal("moo_intro", menu);
 		run("press Return");
 		Assert.Equal("moo_levelselectsimple", menu);
 		run("tap back");
@@ -58,6 +60,19 @@ public class MenuTests : Game {
 		run("tap sandbox");
 		frames(5);
 		Assert.Equal(20, LevelManager.currentLevelID);
+		Assert.True(LevelManager.playing);
+	}
+
+	[Fact]
+	public void VehicleSelectPlaysTheCachedLevel () {
+		LevelManager.levelCache = 2;
+		Moo_VSelect.show();
+		Assert.True(Moo_VSelect.isShowing);
+		frames(2);
+		run("tap play");
+		frames(5);
+		Assert.False(Moo_VSelect.isShowing);
+		Assert.Equal(2, LevelManager.currentLevelID);
 		Assert.True(LevelManager.playing);
 	}
 
