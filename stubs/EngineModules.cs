@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-	public enum KeyCode { None, Return, Escape, Space, UpArrow, DownArrow, LeftArrow, RightArrow, C, E, F, Q, R, T }
+	public enum KeyCode { Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, C, E, F, Q, R, T }
 
 	public struct Touch {
 		public Vector2 position;

@@ -45,7 +45,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public Transform transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform();
