@@ -6,20 +6,20 @@ using UnityEngine;
 /// </summary>
 public class Moo_LoadingScreen : MooMenu {
 
-	private int framesShown = 0;
+	// the frame it popped up in
+	private int shownFrame = 0;
 
 	public static void show () {
 		MooManager.show("moo_loadingscreen");
 	}
 
 	public override void popUp () {
-		framesShown = 0;
+		shownFrame = Time.frameCount;
 		base.popUp();
 	}
 
 	public override void safeUpdate () {
-		framesShown++;
-		if (framesShown > 0 && LevelManager.levelCache != -1) {
+		if (Time.frameCount > shownFrame && LevelManager.levelCache != -1) {
 			LevelManager.continueLoading();
 		}
 	}
