@@ -42,7 +42,12 @@ public static class Host {
 	static void touch (Vector2[] inExtra) {
 		List<Touch> touches = new List<Touch>();
 		foreach (Vector2 p in fingers.Values) {
-			touches.Add(new Touch(p));
+			Touch t = new Touch(p);
+			// a finger held from before stays down
+			if (Array.Exists(Input.touches, o => o.position.x == p.x && o.position.y == p.y)) {
+				t.phase = TouchPhase.Stationary;
+			}
+			touches.Add(t);
 		}
 		foreach (Vector2 p in inExtra) {
 			touches.Add(new Touch(p));
@@ -87,8 +92,9 @@ public static class Host {
 			if (!point(w[1], 0, 0, out p)) {
 				return "no object " + w[1];
 			}
+			// two frames, so that a fixed step always sees the finger
 			touch(new Vector2[] { p });
-			frames(1);
+			frames(2);
 			touch(new Vector2[0]);
 			break;
 		case "drag":

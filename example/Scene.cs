@@ -193,7 +193,7 @@ public static class Scene {
 		controls.tilt_off = click("tilt_off", h, 6f, 1.2f, 1f, 1f);
 		controls.osplane_on = click("plane_on", h, 6f, 2.4f, 1f, 1f);
 		controls.osplane_off = click("plane_off", h, 6f, 2.4f, 1f, 1f);
-		controls.camButton = click("cambutton", h, 6f, 3.6f, 1f, 1f);
+		controls.camButton = click("cambutton", h, 6f, -1.2f, 1f, 1f);
 		controls.camText = text("camtext", controls.camButton.transform, 0, 0);
 		controls.btn_topleft = click("rotate_left", h, -6f, 3.2f, 1f, 1f);
 		controls.btn_topright = click("rotate_right", h, 4.6f, 3.2f, 1f, 1f);

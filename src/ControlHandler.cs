@@ -472,7 +472,7 @@ public class ControlHandler : MonoBehaviour {
 		}
 		
 		// While airborne in a level, the gear is forced back to forward every frame.
-		if(LevelManager.currentLevelID > 0 && Motorcycle_Controller.goodToGo) {
+		if(LevelManager.currentLevelID > -1 && Motorcycle_Controller.goodToGo) {
 			if(Motorcycle_Controller.self) {
 				if(!Motorcycle_Controller.self.onGround) {
 					setForward(true);
@@ -509,6 +509,10 @@ public class ControlHandler : MonoBehaviour {
 			if(inString == "global_touch" || inString == "global_tap") {
 				controlSchemeWasChosen = true;
 				setTilt(false, true);
+				// Touch plays with the sticks, tap with the buttons; the controls on screen switch at once.
+				Persistent.analogue = inString == "global_touch";
+				hideControls(false);
+				showControls();
 				hideControlDialogue();
 			}
 			

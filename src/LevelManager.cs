@@ -18,7 +18,7 @@ public class LevelManager : MonoBehaviour {
 	/// <summary>
 	/// A cache value of -1 means the count has not been read yet. Any assignment saves the stored
 	/// count plus one, whatever value is given. The cache is cleared first, so the getter rereads
-	/// PlayerPrefs.
+	/// PlayerPrefs, and then holds the new count.
 	/// </summary>
 	public static int numPlays {
 		get {
@@ -29,7 +29,7 @@ public class LevelManager : MonoBehaviour {
 		}
 		set {
 			_numplays_cache = -1;
-			PlayerPrefs.SetInt("numPlays",numPlays+1);
+			PlayerPrefs.SetInt("numPlays",_numplays_cache = numPlays+1);
 			PlayerPrefs.Save();
 		}
 	}
@@ -171,6 +171,7 @@ public class LevelManager : MonoBehaviour {
 		
 				
 		Persistent.toastTimer = 1;
+		numPlays++;
 		GoogleAnalytics.LogEvent("Num Plays: "+numPlays);
 		
 		GameObject havingALandingTrig = (GameObject)GameObject.Instantiate(Resources.Load("trig_landing", typeof(GameObject)));	

@@ -10,17 +10,27 @@ public class MooClick : MonoBehaviour {
 	public float lastXPos;
 	public float lastYPos;
 
-	private int lastOverFrame = -2;
-
 	public bool anyFingersOver () {
+		return fingersOver(false);
+	}
+
+	/// <summary>
+	/// True on the frame a finger comes down on it; a finger that stays, or one already down where
+	/// it shows, is no click.
+	/// </summary>
+	public bool clicked () {
+		return fingersOver(true);
+	}
+
+	bool fingersOver (bool inJustDown) {
 		if (!gameObject.activeInHierarchy || MooCam.self == null) {
 			return false;
 		}
 		bool over = false;
 		foreach (Touch t in Input.touches) {
-			over |= isOver(t.position);
+			over |= (!inJustDown || t.phase == TouchPhase.Began) && isOver(t.position);
 		}
-		if (Input.GetMouseButton(0)) {
+		if (inJustDown ? Input.GetMouseButtonDown(0) : Input.GetMouseButton(0)) {
 			over |= isOver(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 		}
 		return over;
@@ -35,18 +45,5 @@ public class MooClick : MonoBehaviour {
 			return true;
 		}
 		return false;
-	}
-
-	/// <summary>
-	/// True on the first frame a finger is over it.
-	/// </summary>
-	public bool clicked () {
-		return anyFingersOver() && lastOverFrame < Time.frameCount - 1;
-	}
-
-	void LateUpdate () {
-		if (anyFingersOver()) {
-			lastOverFrame = Time.frameCount;
-		}
 	}
 }

@@ -8,9 +8,13 @@ namespace UnityEngine {
 
 	public enum KeyCode { Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, C, E, F, Q, R, T }
 
+	public enum TouchPhase { Began, Stationary }
+
+	/// <summary>A finger: Began on its first frame, Stationary after.</summary>
 	public struct Touch {
 		public Vector2 position;
-		public Touch(Vector2 position) { this.position = position; }
+		public TouchPhase phase;
+		public Touch(Vector2 position) { this.position = position; phase = TouchPhase.Began; }
 	}
 
 	/// <summary>Set by the host: held keys, keys down this frame, buttons (Jump, Fire1, Fire2),
@@ -31,6 +35,7 @@ namespace UnityEngine {
 			return 0;
 		}
 		public static bool GetMouseButton(int button) { return button == 0 && touches.Length > 0; }
+		public static bool GetMouseButtonDown(int button) { return GetMouseButton(button) && touches[0].phase == TouchPhase.Began; }
 		public static Vector3 mousePosition {
 			get { return touches.Length > 0 ? new Vector3(touches[0].position.x, touches[0].position.y, 0) : Vector3.zero; }
 		}

@@ -18,9 +18,12 @@ public class ControlTests : Game {
 
 	[Fact]
 	public void ButtonsSchemeSetsTheFlags () {
-		Persistent.analogue = false;
-		play(0);
+		load(0);
+		while (Persistent.isPausedForHint) frames(1);
+		Assert.NotNull(find("joystick"));
+		run("tap global_tap");
 		Assert.Null(find("joystick"));
+		Assert.Null(find("controldialogue"));
 		run("drag btn_up 0 0");
 		run("drag btn_throttle 0 0");
 		frames(30);
@@ -124,7 +127,7 @@ public class ControlTests : Game {
 
 	[Fact]
 	public void GearSwitchesOnlyOnLand () {
-		play(1, 1);
+		play(0);
 		Assert.NotNull(find("gear_forward"));
 		Assert.Null(find("gear_reverse"));
 		run("tap gear_forward");
@@ -146,15 +149,21 @@ public class ControlTests : Game {
 	[Fact]
 	public void CameraButtonCycles () {
 		play(0);
+		Transform cam = find("main_camera").transform;
 		string[] views = { "Pilot", "Right", "Front", "Left", "Rear" };
 		float[] orbits = { 0, 90, 180, 270, 0 };
+		Vector3[] sides = { Vector3.zero, vehicle.right, vehicle.forward, -vehicle.right, -vehicle.forward };
+		run("tap cambutton");
+		Assert.Equal("Pilot cam activated!", toast);
 		for (int i = 0; i < views.Length; i++) {
-			frames(1);
-			run("tap cambutton");
+			if (i > 0) run("tap cambutton");
+			frames(60);
 			Assert.Equal("Camera:\n" + views[i], ControlHandler.self.camText.text);
 			Assert.Equal(orbits[i], CameraFollow2D.orbitOffset);
 			Assert.Equal(i == 0, CameraFollow2D.doFixedCam);
-			Assert.Equal("Pilot cam activated!", toast);
+			Vector3 side = cam.position - vehicle.position;
+			side.y = 0;
+			Assert.True(i == 0 ? cam.position == Motorcycle_Controller.self.camPilotPoint.position : Vector3.Dot(side.normalized, sides[i]) > 0.9f);
 		}
 		frames(150);
 		run("tap cambutton");
@@ -188,6 +197,10 @@ public class ControlTests : Game {
 		run("tap cambutton");
 		frames(1);
 		Assert.Equal(Motorcycle_Controller.self.camPilotPoint.position, cam.position);
+		run("tap cambutton");
+		run("tap instructor");
+		frames(1);
+		Assert.Equal(0f, CameraFollow2D.orbitOffset);
 		run("tap global_exit");
 		Assert.Equal(home, cam.position);
 	}

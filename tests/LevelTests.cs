@@ -136,6 +136,7 @@ public class LevelTests : Game {
 			frames(5);
 			Assert.Equal(i == 2 ? asked + 1 : asked, AdHandler.interstitialsAsked);
 			Assert.True(LevelManager.playing);
+			Assert.Equal(i + 2, LevelManager.numPlays);
 		}
 		run("tap global_exit");
 		Assert.Equal("moo_intro", menu);

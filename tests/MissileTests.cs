@@ -26,6 +26,11 @@ public class MissileTests : Game {
 		Assert.NotNull(find("btn_fire"));
 		fire();
 		Assert.Equal("Too low!", toast);
+		for (int i = 0; i < 6; i++) {
+			frames(133);
+			run("tap btn_fire");
+			Assert.Equal("Too low!", toast);
+		}
 		climb();
 		fire();
 		Assert.Equal(2, Game_Missile.numPendingMissiles);
