@@ -196,7 +196,7 @@ mouseDown=false;
 			Vector3 targetPos = camLookTarget.position;
 			Vector3 theHeading = orientation-targetPos;
 			float headingYaw = Mathf.Atan2(theHeading.z, theHeading.x) * Mathf.Rad2Deg*-1f-90f;
-			float headingPitch = Mathf.Atan2(theHeading.y, theHeading.magnitude)*180/Mathf.PI;
+			float headingPitch = Mathf.Atan2(theHeading.y, new Vector3(theHeading.x, 0, theHeading.z).magnitude)*180/Mathf.PI;
 			
 			// Keeps the yaw within 180 degrees of the last value so the turn takes the short way
 			// round.

@@ -52,6 +52,7 @@ public class DeleteTestStuff : MonoBehaviour {
 		// is assigned either way.
 		current = this;
 		if(!LevelManager.has_selected_one_level) {
+			didSet = true;
 			Destroy(this.gameObject);
 		}
 

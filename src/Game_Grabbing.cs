@@ -187,7 +187,7 @@ public class Game_Grabbing : MonoBehaviour {
 			}
 			
 			// animated drop
-			isDropping = true;
+			isDropping = targObject != null;
 		}
 	}
 	
@@ -305,8 +305,7 @@ public class Game_Grabbing : MonoBehaviour {
 		
 		// animate drop
 		if (isDropping) {
-			// Requires targObject; without it drop removes nothing, and this line fails on the
-			// null reference.
+			// Set only with a targObject; without one drop keeps the rigidbody and nothing animates.
 			var targetRotation = targObject.transform.rotation;
 			transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime*10f);
 			// Covers a fraction deltaTime of the remaining distance each frame, easing into place

@@ -44,11 +44,21 @@ public class MissionTests : Game {
 		Assert.True((crate.transform.position - find("crate_spot_1").transform.position).sqrMagnitude < 0.1f);
 		waitFor(() => toast == "Get the next one...");
 
-		flyTo(4, -4);
-		Assert.Equal("Connected!", toast);
-		flyTo(-8, 0);
-		waitFor(() => LevelScript.canLand);
+		// a crate with no spot of its own is dropped where it is
+		find("crate_2").GetComponent<Game_Grabbing>().targObject = null;
+		System.IO.TextWriter console = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		try {
+			flyTo(4, -4);
+			Assert.Equal("Connected!", toast);
+			flyTo(-8, 0);
+			waitFor(() => LevelScript.canLand);
+		} finally {
+			System.Console.SetOut(console);
+		}
 		Assert.Equal("Now land safely!", toast);
+		Assert.DoesNotContain("Error", log.ToString());
 	}
 
 	[Fact]
