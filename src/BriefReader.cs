@@ -11,7 +11,7 @@ public class BriefReader : MonoBehaviour {
 	
 	public  static BriefReader self;
 	
-	//voice, title, content
+	//preview tile, title, content
 	private string[] stringSources = new string[] {"0"
 													,"000: Empty","Nothing to see here."	,"5"
 													,"01: Tutorial:","Learn the ropes and you'll be good to go in no time at all!"	,"5"
@@ -50,7 +50,7 @@ public class BriefReader : MonoBehaviour {
 	[HideInInspector] string contentWorking = string.Empty;
 	
 	private int ignoreEscapeCount=-1;
-	public static string forrestPancackes = "0";
+	public static string previewTile = "0";
 	public static void reset(){
 		self.frameCount=0;
 		self.contentCount=0;
@@ -58,7 +58,7 @@ public class BriefReader : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Entries come in threes per level: i*3 goes to forrestPancackes, i*3+1 is the title and i*3+2
+	/// Entries come in threes per level: i*3 goes to previewTile, i*3+1 is the title and i*3+2
 	/// the content. Level 2 reads entries 6, 7 and 8. Valid levels are 0 to 21; anything beyond
 	/// that throws on indexing.
 	/// </summary>
@@ -66,7 +66,7 @@ public class BriefReader : MonoBehaviour {
 	{
 		// Restarts the typing from the first character.
 		reset();
-		forrestPancackes = self.stringSources[i*3];
+		previewTile = self.stringSources[i*3];
 		self.titleString = self.stringSources[i*3+1];
 		self.contentString ="";
 		self.contentString +=self.stringSources[i*3+2];

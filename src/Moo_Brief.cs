@@ -58,15 +58,15 @@ public class Moo_Brief : MooMenu {
 		// The preview texture is read as a 2-column, 3-row grid. "3" gives offset (0.5, 1/3), and
 		// values outside "1" to "5" give (0, 0).
 		float _uX = 0.0f;
-		if (BriefReader.forrestPancackes == "1" || BriefReader.forrestPancackes == "3" || BriefReader.forrestPancackes == "5") {
+		if (BriefReader.previewTile == "1" || BriefReader.previewTile == "3" || BriefReader.previewTile == "5") {
 			_uX = 0.5f;
 		}
 		
 		float _uY = 0.0f;
-		if (BriefReader.forrestPancackes == "2" || BriefReader.forrestPancackes == "3") {
+		if (BriefReader.previewTile == "2" || BriefReader.previewTile == "3") {
 			_uY = 1.0f/3.0f;
 		}
-		if (BriefReader.forrestPancackes == "4" || BriefReader.forrestPancackes == "5") {
+		if (BriefReader.previewTile == "4" || BriefReader.previewTile == "5") {
 			_uY = 2.0f/3.0f;
 		}
 		
