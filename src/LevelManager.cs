@@ -174,12 +174,12 @@ public class LevelManager : MonoBehaviour {
 		numPlays++;
 		GoogleAnalytics.LogEvent("Num Plays: "+numPlays);
 		
-		GameObject havingALandingTrig = (GameObject)GameObject.Instantiate(Resources.Load("trig_landing", typeof(GameObject)));	
-		havingALandingTrig.transform.position = AirportManager.currentEndPoint.gameObject.transform.position;
-		havingALandingTrig.transform.forward = AirportManager.currentEndPoint.gameObject.transform.up;
+		GameObject landingTrig = (GameObject)GameObject.Instantiate(Resources.Load("trig_landing", typeof(GameObject)));	
+		landingTrig.transform.position = AirportManager.currentEndPoint.gameObject.transform.position;
+		landingTrig.transform.forward = AirportManager.currentEndPoint.gameObject.transform.up;
 		
-		GameObject havingAPickupTrig = (GameObject)GameObject.Instantiate(Resources.Load("trig_pickup", typeof(GameObject)));	
-		havingAPickupTrig.transform.position = AirportManager.currentMidPoint.gameObject.transform.position;
+		GameObject pickupTrig = (GameObject)GameObject.Instantiate(Resources.Load("trig_pickup", typeof(GameObject)));	
+		pickupTrig.transform.position = AirportManager.currentMidPoint.gameObject.transform.position;
 		
 		playing = true;
 		loading = false;
@@ -195,7 +195,7 @@ public class LevelManager : MonoBehaviour {
 		//unlock the game there...
 		
 		if (currentLevelID != 20 && PlayerPrefs.GetInt("levelMax",0) <= currentLevelID && PlayerPrefs.GetInt("levelMax") != 20) {
-			PlayerPrefs.SetInt("levelMax",( ( currentLevelID + 1) ));
+			PlayerPrefs.SetInt("levelMax",currentLevelID + 1);
 		}
 		PlayerPrefs.SetInt("completed_"+currentLevelID, PlayerPrefs.GetInt("completed_"+currentLevelID,0)+1);
 		

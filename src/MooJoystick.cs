@@ -86,10 +86,8 @@ public class MooJoystick : MonoBehaviour {
 	
 	void Update () {
 		
-		float deltaTime = Time.deltaTime;
 		// While paused for a hint, the accelerometer is read here directly.
 		if (ControlHandler.tilt_enabled && Persistent.isPausedForHint) {
-			deltaTime = 0.0333333f;
 			FixedUpdate();
 		}
 		
@@ -133,7 +131,6 @@ public class MooJoystick : MonoBehaviour {
 				yPos = useY;
 				
 				if (verticalOnly) {
-					useX = 0;
 					xPos = 0;
 				}
 			}
@@ -142,7 +139,7 @@ public class MooJoystick : MonoBehaviour {
 			float xTilt = 0;
 			
 			if (ControlHandler.tilt_enabled && !verticalOnly) {
-				float ram = 1;
+				float tiltScale = 1;
 				
 				yTilt = 0;
 				// Holding the device at y = -0.74 is neutral. From -0.74 to 0 maps to 0..1: -0.37
@@ -163,7 +160,7 @@ public class MooJoystick : MonoBehaviour {
 				if (inputAccelY > centrePoint && inputAccelY < 0) {
 					diff = centrePoint - inputAccelY;//gonna be minus numbers
 					yTilt = (diff)/centrePoint;//and come out positive here for upness
-					yTilt *= ram;
+					yTilt *= tiltScale;
 					if (yTilt > 1) {
 						yTilt = 1;	
 					}
@@ -176,7 +173,7 @@ public class MooJoystick : MonoBehaviour {
 				if (inputAccelY < centrePoint && inputAccelY > -1) {
 					diff = inputAccelY - centrePoint;//gonna be minus numbers
 					yTilt = diff/(1+centrePoint);//and come out negative here for downness
-					yTilt *= ram;
+					yTilt *= tiltScale;
 					if (yTilt < -1) {
 						yTilt = -1;	
 					}
@@ -203,7 +200,7 @@ public class MooJoystick : MonoBehaviour {
 					if (inputAccelX < -xHysteresis) {
 						// Sideways tilt is divided by 0.75 and capped at ±1: 0.375 gives 0.5.
 						xTilt = inputAccelX/cap;
-						yTilt *= ram;
+						yTilt *= tiltScale;
 						if (xTilt < -1) {
 							xTilt = -1;	
 						}
@@ -211,7 +208,7 @@ public class MooJoystick : MonoBehaviour {
 						
 					if (inputAccelX > xHysteresis) {
 						xTilt = inputAccelX/cap;
-						yTilt *= ram;
+						yTilt *= tiltScale;
 					}
 						
 					if (xTilt > 1) {

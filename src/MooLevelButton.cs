@@ -32,10 +32,10 @@ public class MooLevelButton : MooButton {
 	}
 
 	public override void performClick() {
-		temporaryFunction();
+		clickLevel();
 	}
 
-	void temporaryFunction() {
+	void clickLevel() {
 		SoundHandler.playClip(SoundHandler.self.clip_button);
 		
 		
@@ -55,14 +55,14 @@ public class MooLevelButton : MooButton {
 			}
 			else {
 				SoundHandler.playClip(SoundHandler.self.clip_crash_2);	
-				MooManager.self.messageBoxOK("Locked!","Play the "+TT.blue("previous level")+" first!",HandleHandleokFunctioninOKFunction);
+				MooManager.self.messageBoxOK("Locked!","Play the "+TT.blue("previous level")+" first!",handleLockedOK);
 			}
 		}		
 		// Forced refresh so the labels update right after a click.
 		updateValues(true);		
 	}
 	
-	void HandleHandleokFunctioninOKFunction() {
+	void handleLockedOK() {
 		Moo_LevelSelectSimple.show();
 	}
 
@@ -81,19 +81,19 @@ public class MooLevelButton : MooButton {
 	/// the first call or when forced.
 	/// </summary>
 	void updateValues(bool force = false) {
-		bool wasOne = force;
+		bool needsRedraw = force;
 
 		if (_lastNumAvailableLevels != PlayerPrefs.GetInt("levelMax",0)) {
-			wasOne = true;
+			needsRedraw = true;
 		}
 		if (_lastNumStars != PlayerPrefs.GetInt("completed_"+myID.ToString(),0)) {
-			wasOne = true;
+			needsRedraw = true;
 		}
 		if (_lastForceEnable != Persistent.debug_enable_levels) {
-			wasOne = true;
+			needsRedraw = true;
 		}
 		if (!_setOnce) {
-			wasOne = true;
+			needsRedraw = true;
 		}
 
 		// Only IDs 0 to 19 stay visible. ID 20 is loaded by the sandbox button instead.
@@ -101,7 +101,7 @@ public class MooLevelButton : MooButton {
 			gameObject.SetActive(false);
 		}
 		
-		if (wasOne) {
+		if (needsRedraw) {
 			
 			_setOnce = true;
 

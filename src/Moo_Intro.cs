@@ -33,7 +33,7 @@ public class Moo_Intro : MooMenu {
 		Persistent.checkEscapeKeyForExitScreen();
 	}
 	
-	void gogogo() {
+	void showLevelSelect() {
 		Moo_LevelSelectSimple.show();
 	}
 	
@@ -48,7 +48,7 @@ public class Moo_Intro : MooMenu {
 		base.buttonPressed(inString);
 		
 		if (inString == "play") {
-			gogogo();	
+			showLevelSelect();	
 		}
 		if (inString == "shop") {
 			MooManager.show("moo_shop");
