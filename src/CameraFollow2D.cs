@@ -138,7 +138,7 @@ public class CameraFollow2D : MonoBehaviour
 				targY = -7f;
 			}
 			transform.position = new Vector3(followX,followY,followZ);
-			transform.transform.LookAt(camLookTarget);
+			transform.LookAt(camLookTarget);
 		}
 	}
 	
@@ -196,7 +196,7 @@ mouseDown=false;
 			Vector3 targetPos = camLookTarget.position;
 			Vector3 theHeading = orientation-targetPos;
 			float headingYaw = Mathf.Atan2(theHeading.z, theHeading.x) * Mathf.Rad2Deg*-1f-90f;
-			float headingPitch = Mathf.Atan2(theHeading.y, new Vector3(theHeading.x, 0, theHeading.z).magnitude)*180/Mathf.PI;
+			float headingPitch = Mathf.Atan2(theHeading.y, new Vector3(theHeading.x, 0, theHeading.z).magnitude)*Mathf.Rad2Deg;
 			
 			// Keeps the yaw within 180 degrees of the last value so the turn takes the short way
 			// round.
@@ -250,8 +250,8 @@ mouseDown=false;
 				// With target yaw 0 and orbit 0 this is -90 degrees, so the offset is (0,
 				// camChaseHeight, -chaseDistance), straight behind along -Z.
 				float rot = (-camPosTarget.transform.eulerAngles.y-90f)+orbitOffset; 
-				float transRot = (float)rot*0.0174532925f;
-				float lead = (float)1;
+				float transRot = rot*Mathf.Deg2Rad;
+				float lead = 1f;
 				
 				chaseDistance = overrideChaseDistance();
 				
@@ -294,7 +294,7 @@ mouseDown=false;
 	{
 		if(self!=null && self.menumode)
 		{
-			self.gameObject.transform.position=new Vector3(startPos.x, startPos.y, startPos.z);
+			self.gameObject.transform.position=startPos;
 			self.gameObject.transform.localEulerAngles=startAngle;
 			enableWind(false);
 			targX = startPos.x;

@@ -268,7 +268,6 @@ public class Game_Grabbing : MonoBehaviour {
 				rigidbody.interpolation = RigidbodyInterpolation.Interpolate;
 				rigidbody.collider.isTrigger = true;
 			} else {
-				var diff = mid-this.transform.position;
 				rigidbody.MovePosition(mid);
 			}
 		}
